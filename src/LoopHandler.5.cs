@@ -253,7 +253,7 @@ public partial class LoopHandler : MonoBehaviour
 	private void InterstitialReceivedAdEvent() {
 	}
 	
-	private void InterstitialFailedToReceiveAdEvent() {
+	private void InterstitialFailedToReceiveAdEvent(string error) {
 	}
 	
 	public virtual void Main() {}

@@ -429,7 +429,7 @@ public partial class LoopHandler : MonoBehaviour
 		// The coroutine only runs up to its first yield before Awake continues. isGamepadConnected
 		// is read right after, so the log below shows the state at this point, not the result of
 		// the full wait.
-		StartCoroutine(CheckForGamepadConnected(5.0f));
+		StartCoroutine(CheckGamepadConnection(5.0f));
 		
 		// When isGamepadConnected is set, the first entry of GetJoystickNames is read here. If
 		// that array is empty, the indexing throws.

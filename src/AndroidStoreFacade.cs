@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// Opens pages of the Android store.
+public class AndroidStoreFacade
+{
+	public static void OpenAndroidStore(string url) { Application.OpenURL(url); }
+}
