@@ -206,6 +206,12 @@ public partial class LoopHandler : MonoBehaviour
     }
 	
 	private void RemoveAds() {
+		adsRemoved = true;
+		PlayerPrefs.SetInt("rocketracer_content_1_no.ads", 1);
+		PlayerPrefs.Save();
+		StartCoroutine(ShowBannerAd(false, 0f));
+		buttonRemoveAdsRenderer.gameObject.SetActive(false);
+		InitUIForGamepad();
 	}
 	
 	private void UnlockRacer(int racerId) {

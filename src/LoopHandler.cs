@@ -376,6 +376,8 @@ public partial class LoopHandler : MonoBehaviour
 			
 			// Initalize AppBrain Cache
 			AppBrainSdk.AppBrain.Init();
+			
+			PreCacheInterstitialAd();
 		}
 		else if (devicePlatform == PLATFORM_IOS)
 		{
