@@ -130,6 +130,8 @@ public class AdsTests
 	public void AdMobInterstitialCallbacksReachTheirHandlers()
 	{
 		Game.Started();
+		Assert.NotNull(AdMobAndroidManager.interstitialReceivedAdEvent);
+		Assert.NotNull(AdMobAndroidManager.interstitialFailedToReceiveAdEvent);
 
 		AdMobAndroidManager.interstitialReceivedAdEvent();
 		AdMobAndroidManager.interstitialFailedToReceiveAdEvent("No fill");
