@@ -655,10 +655,8 @@ public partial class LoopHandler : MonoBehaviour
                     }
                 }
             }
-            // The selection is reset to NONE on every refresh, so the following block always runs.
-            // It hides the next button and clears all nine stage buttons, so no stage stays
-            // selected after the cup changes.
-            StageHandler.stageId = NONE;
+            // With no stage selected, the next button is hidden and all nine stage buttons are
+            // cleared. A selected stage keeps its button and the next button.
             if (StageHandler.stageId == NONE)
             {
                 buttonNext03Renderer.gameObject.SetActive(false);

@@ -170,6 +170,7 @@ public partial class LoopHandler : MonoBehaviour
 			bool displayedInterstitial = false;
 			AndroidJavaClass gameMenuSDK = new AndroidJavaClass("com.gamemenu.engine.SDK");
 			gameMenuSDK.CallStatic("onShowInteristitial", new object[0]);
+			gameMenuSDK.Dispose();
 			displayedInterstitial = true;
 			if (displayedInterstitial) interstitialTimer = 0.0f;
 		}

@@ -235,7 +235,7 @@ namespace UnityEngine
     }
 
     // A Java class on Android. There is no JVM here: each static call is recorded as "class.method".
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         public static readonly List<string> calls = new List<string>();
         private readonly string className;
@@ -243,6 +243,9 @@ namespace UnityEngine
         public AndroidJavaClass(string className) { this.className = className; }
 
         public void CallStatic(string methodName, params object[] args) { calls.Add(className + "." + methodName); }
+
+        // Releases the native class reference; the stand-in holds none.
+        public void Dispose() { }
     }
 
     // The host's handle on the engine: its clock, the frames that resume coroutines, and a fresh start.

@@ -12,6 +12,7 @@ public static class Game
 	public static LoopHandler Build(RuntimePlatform platform = RuntimePlatform.Android, int width = 1920, int height = 1080, float dpi = 440f)
 	{
 		StageHandler.raceCup = StageHandler.BEACH_CUP;
+		StageHandler.stageId = StageHandler.NONE;
 		StageHandler.selectedPlayer = RacerHandler.FOX_ROCK;
 		AudioManager.playingMusic = AudioManager.NONE;
 		AudioManager.playedSoundFX.Clear();
