@@ -6,7 +6,6 @@ using Boo.Lang.Runtime;
 public partial class LoopHandler : MonoBehaviour
 {
 	private void ClearUserData() {
-		LoopHandler loopHandler = this;
 		int first_launch = PlayerPrefs.GetInt("first_launch", 1);
 		int lastDay = PlayerPrefs.GetInt("lastDay", 0);
 		PlayerPrefs.DeleteAll();
@@ -32,7 +31,7 @@ public partial class LoopHandler : MonoBehaviour
 		PlayerPrefs.SetInt("magnetLevel", magnetLevel);
 		PlayerPrefs.SetInt("lastDay", lastDay);
 		for (int i = 0; i < missionsGlobalStatus.Length; i++) PlayerPrefs.SetInt((RuntimeServices.op_Addition("missionsGlobalStatus-", i)), missionsGlobalStatus[i]);
-		loopHandler.InitUserData();
+		InitUserData();
 		SocialGaming.ClearSocialGamingData();
 		if(devicePlatform == PLATFORM_ANDROID) EtceteraAndroid.resetAskForReview();
 		if (enableHowToPlay == SET_TO_ON) buttonHowToOffRenderer.gameObject.SetActive(false);
@@ -167,12 +166,10 @@ public partial class LoopHandler : MonoBehaviour
 	
 	private void ShowAnInterstitialAd() {
 		if (Application.internetReachability != NetworkReachability.NotReachable && interstitialTimer >= INTERSTITIAL_TTL) {
-			bool displayedInterstitial = false;
 			AndroidJavaClass gameMenuSDK = new AndroidJavaClass("com.gamemenu.engine.SDK");
 			gameMenuSDK.CallStatic("onShowInteristitial", new object[0]);
 			gameMenuSDK.Dispose();
-			displayedInterstitial = true;
-			if (displayedInterstitial) interstitialTimer = 0.0f;
+			interstitialTimer = 0.0f;
 		}
 	}
 	

@@ -24,11 +24,7 @@ public partial class LoopHandler : MonoBehaviour
     /// </summary>
     public virtual void OnApplicationQuit()
     {
-        // This holds a reference to this same instance. The unload calls go through it rather than
-        // through this.
-        LoopHandler handler;
         {
-            handler = this;
             if (devicePlatform == PLATFORM_ANDROID)
             {
             }
@@ -36,8 +32,8 @@ public partial class LoopHandler : MonoBehaviour
             {
             }
             {
-                handler.UnloadMenuAssets();
-                handler.UnloadInGameAssets();
+                UnloadMenuAssets();
+                UnloadInGameAssets();
             }
         }
     }
