@@ -1,7 +1,6 @@
 using Prime31;
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 
 public partial class LoopHandler : MonoBehaviour
 {
@@ -30,7 +29,7 @@ public partial class LoopHandler : MonoBehaviour
 		PlayerPrefs.SetInt("timeSlowLevel", timeSlowLevel);
 		PlayerPrefs.SetInt("magnetLevel", magnetLevel);
 		PlayerPrefs.SetInt("lastDay", lastDay);
-		for (int i = 0; i < missionsGlobalStatus.Length; i++) PlayerPrefs.SetInt((RuntimeServices.op_Addition("missionsGlobalStatus-", i)), missionsGlobalStatus[i]);
+		for (int i = 0; i < missionsGlobalStatus.Length; i++) PlayerPrefs.SetInt("missionsGlobalStatus-" + i, missionsGlobalStatus[i]);
 		InitUserData();
 		SocialGaming.ClearSocialGamingData();
 		if(devicePlatform == PLATFORM_ANDROID) EtceteraAndroid.resetAskForReview();

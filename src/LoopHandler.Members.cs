@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 public partial class LoopHandler : MonoBehaviour
@@ -203,8 +202,8 @@ public partial class LoopHandler : MonoBehaviour
 		highJumpLevel = PlayerPrefs.GetInt("highJumpLevel", 1);
 		timeSlowLevel = PlayerPrefs.GetInt("timeSlowLevel", 1);
 		magnetLevel = PlayerPrefs.GetInt("magnetLevel", 1);
-		for (int i = 0; i < stagesStatus.Length; i++) stagesStatus[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("stagesStatus-", i), i == 0 ? 0 : -1);
-		for (int i = 0; i < missionsGlobalStatus.Length; i++) missionsGlobalStatus[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("missionsGlobalStatus-", i), 0);
+		for (int i = 0; i < stagesStatus.Length; i++) stagesStatus[i] = PlayerPrefs.GetInt("stagesStatus-" + i, i == 0 ? 0 : -1);
+		for (int i = 0; i < missionsGlobalStatus.Length; i++) missionsGlobalStatus[i] = PlayerPrefs.GetInt("missionsGlobalStatus-" + i, 0);
 		enableHowToPlay = PlayerPrefs.GetInt("enableHowToPlay", SET_TO_ON);
 		enableMusic = PlayerPrefs.GetInt("enableMusic", SET_TO_ON);
 		enableSound = PlayerPrefs.GetInt("enableSound", SET_TO_ON);

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 public partial class LoopHandler : MonoBehaviour
 {
@@ -367,7 +366,7 @@ public partial class LoopHandler : MonoBehaviour
                 // Builds the label as the star count plus "/27". Each cup has nine stages worth up
                 // to three stars, so 9 × 3 = 27. For example, stages at 3, 2, -1 and six at 0 give
                 // "5/27".
-                textWorldStarCount.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, (object)starCount), "/27");
+                textWorldStarCount.text = starCount + "/27";
             }
         }
     }
