@@ -170,7 +170,7 @@ public partial class LoopHandler : MonoBehaviour
 			UnlockItem(UNLOCK_PLAYER_02_SHEENA_REQUEST, true);
 			AudioManager.PlaySoundFX(AudioManager.UNLOCK_FEATURE);
 		}else if(positiveButton=="Get Coins!") {
-			buttonBuyCoinsScript.Init(0);
+			buttonBuyCoinsScript.Init(ButtonStandardHandler.IDLE);
 			shopItemsScreenTransitionScript.Init(ScreenTransition.START_FADE_OUT, 2.5f, 0f);
 			loopSubState=EXIT_STATE;
 			loopNewState=SHOP_COINS_STATE;

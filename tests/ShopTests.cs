@@ -99,7 +99,7 @@ public class ShopTests
 
 		Press("Get Coins!");
 
-		Assert.Equal(0, buyCoins.buttonState);
+		Assert.Equal(ButtonStandardHandler.IDLE, buyCoins.buttonState);
 		Assert.Equal(ScreenTransition.START_FADE_OUT, loop.shopItemsScreenTransitionScript.transitionType);
 		Assert.Equal(LoopHandler.EXIT_STATE, loop.loopSubState);
 		Assert.Equal(LoopHandler.SHOP_COINS_STATE, loop.loopNewState);
